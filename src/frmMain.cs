@@ -16,6 +16,53 @@ namespace GalvoLin
 {
 	public partial class frmMain : Form
 	{
+		private bool mWarning;
+
+		/// <summary>
+		/// Appends one line, the time and the entry, to ConversionLog.txt beside the program.
+		/// </summary>
+		private void WriteLogEntry(string entry)
+		{
+			File.AppendAllText(Path.Combine(Application.StartupPath, "ConversionLog.txt"), Conversions.ToString(DateTime.Now) + " " + entry + Environment.NewLine);
+		}
+
+		/// <summary>
+		/// Opens the destination named by txtDestSql and txtDestDatabase, as the destination test does.
+		/// </summary>
+		private SqlConnection OpenDestination()
+		{
+			SqlConnection sqlConnection = new SqlConnection(Strings.Replace(Strings.Replace("Data Source=[server];Initial Catalog=[database];Integrated Security=SSPI;", "[database]", txtDestDatabase.Text, 1, -1, CompareMethod.Binary), "[server]", txtDestSql.Text, 1, -1, CompareMethod.Binary));
+			sqlConnection.Open();
+			return sqlConnection;
+		}
+
+		/// <summary>
+		/// Fills cboDepartments with every department of the destination, ordered by name.
+		/// </summary>
+		private void LoadDepartments()
+		{
+			cboDepartments.Items.Clear();
+			using (SqlConnection sqlConnection = OpenDestination())
+			using (SqlDataReader sqlDataReader = new SqlCommand("SELECT DepartmentName FROM Departments ORDER BY DepartmentName", sqlConnection).ExecuteReader())
+			{
+				while (sqlDataReader.Read())
+				{
+					cboDepartments.Items.Add(sqlDataReader.GetString(0));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Shows how many images the destination holds.
+		/// </summary>
+		private void CreateConversionReport()
+		{
+			using (SqlConnection sqlConnection = OpenDestination())
+			{
+				object count = new SqlCommand("SELECT COUNT(*) FROM Images", sqlConnection).ExecuteScalar();
+				MessageBox.Show("Images converted: " + Conversions.ToString(count), "Conversion stats");
+			}
+		}
 		/// <summary>
 		/// Copies, copies without overwriting, or moves every file under the chosen image folder,
 		/// then registers each file as an image. Sets mWarning and returns early when no department
