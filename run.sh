@@ -1,15 +1,26 @@
 #!/bin/bash
 # bash run.sh test: installs what is missing, builds and runs the tests under Xvfb.
 # bash run.sh start: installs what is missing, builds and starts GalvoLin.
+# Both run the SQL Server stand-in on 127.0.0.1, port $PORT (14330 unless set), while they last.
 set -e
 cd "$(dirname "$0")"
 missing=""
-for package in mono-devel libmono-system-windows-forms4.0-cil xvfb xauth; do
+for package in mono-devel libmono-system-windows-forms4.0-cil xvfb xauth gss-ntlmssp sqlite3; do
 	dpkg -s $package > /dev/null 2>&1 || missing="$missing $package"
 done
+command -v python3 > /dev/null || missing="$missing python3"
 if [ -n "$missing" ]; then
 	apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing
 fi
+export NTLM_USER_FILE=$PWD/stubs/ntlm-user SQL_STANDIN_SERVER=127.0.0.1,${PORT:-14330}
+if [ "$1" = test ]; then
+	export SQL_STANDIN_FOLDER=$(mktemp -d)
+else
+	export SQL_STANDIN_FOLDER=$PWD/data
+	mkdir -p data
+fi
+python3 stubs/sqlserver.py ${PORT:-14330} $SQL_STANDIN_FOLDER &
+trap "kill $!" EXIT
 if [ "$1" = test ]; then
 	xvfb-run -a dotnet test tests
 else
