@@ -20,6 +20,7 @@ namespace GalvoLin
 		internal RadioButton radCopy = new RadioButton();
 		internal RadioButton radCopySkip = new RadioButton();
 		internal RadioButton RadioButton1 = new RadioButton();
+		internal Button btnConvert = new Button();
 		internal Button btnReport = new Button();
 		internal MenuStrip MenuStrip1 = new MenuStrip();
 		internal ToolStripMenuItem SourceToolStripMenuItem = new ToolStripMenuItem("Source");
@@ -67,6 +68,7 @@ namespace GalvoLin
 			Place(radCopy, grpImages, "Copy", 10, 100, 90).Checked = true;
 			Place(radCopySkip, grpImages, "Copy, skip existing", 110, 100, 160);
 			Place(RadioButton1, grpImages, "Move", 280, 100, 90);
+			Place(btnConvert, grpImages, "Convert Images", 10, 128, 120);
 			Place(btnReport, this, "Report", 12, 410, 80);
 			ToolStripMenuItem mnuTest = new ToolStripMenuItem("Test Connection");
 			ToolStripMenuItem mnuReports = new ToolStripMenuItem("Reports");
@@ -81,6 +83,7 @@ namespace GalvoLin
 			btnTest.Click += btnTest_Click;
 			btnImageBrowse.Click += btnImageBrowse_Click;
 			RadioButton1.CheckedChanged += RadioButton1_CheckedChanged;
+			btnConvert.Click += btnConvert_Click;
 			btnReport.Click += btnReport_Click;
 			SourceToolStripMenuItem.Click += SourceToolStripMenuItem_Click;
 			DestinationToolStripMenuItem.Click += DestinationToolStripMenuItem_Click;

@@ -18,17 +18,11 @@ namespace GalvoLin
 	{
 		private bool mWarning;
 
-		/// <summary>
-		/// Appends one line, the time and the entry, to ConversionLog.txt beside the program.
-		/// </summary>
 		private void WriteLogEntry(string entry)
 		{
 			File.AppendAllText(Path.Combine(Application.StartupPath, "ConversionLog.txt"), Conversions.ToString(DateTime.Now) + " " + entry + Environment.NewLine);
 		}
 
-		/// <summary>
-		/// Opens the destination named by txtDestSql and txtDestDatabase, as the destination test does.
-		/// </summary>
 		private SqlConnection OpenDestination()
 		{
 			SqlConnection sqlConnection = new SqlConnection(Strings.Replace(Strings.Replace("Data Source=[server];Initial Catalog=[database];Integrated Security=SSPI;", "[database]", txtDestDatabase.Text, 1, -1, CompareMethod.Binary), "[server]", txtDestSql.Text, 1, -1, CompareMethod.Binary));
@@ -36,9 +30,6 @@ namespace GalvoLin
 			return sqlConnection;
 		}
 
-		/// <summary>
-		/// Fills cboDepartments with every department of the destination, ordered by name.
-		/// </summary>
 		private void LoadDepartments()
 		{
 			cboDepartments.Items.Clear();
@@ -52,9 +43,6 @@ namespace GalvoLin
 			}
 		}
 
-		/// <summary>
-		/// Shows how many images the destination holds.
-		/// </summary>
 		private void CreateConversionReport()
 		{
 			using (SqlConnection sqlConnection = OpenDestination())
@@ -102,6 +90,7 @@ namespace GalvoLin
 			// The resource_path option value with "\Images\" appended; if the query returns no
 			// row, only "\Images\" is left.
 			value = Conversions.ToString(Operators.ConcatenateObject(sqlCommand.ExecuteScalar(), "\\Images\\"));
+			relativePath = value.TrimEnd('\\');
 			// Appending "" turns a null Text into an empty string, so the check below sees a
 			// missing selection as empty.
 			department = cboDepartments.Text + "";
@@ -127,14 +116,14 @@ namespace GalvoLin
 			for (int index = 0; index < files.Length; index = checked(index + 1))
 			{
 				FileInfo fileInfo = files[index];
+				filename = fileInfo.Name;
 				// Files can disappear between the listing and this check; those are logged and
 				// skipped for copying.
 				if (File.Exists(fileInfo.FullName))
 				{
 					if (radCopy.Checked)
 					{
-						// relativePath and filename stay at their defaults in this method, so
-						// every destination here is built from those values and not from fileInfo.
+						// Every file goes into the Images folder of resource_path, under its own name.
 						if (File.Exists(relativePath + "\\" + filename))
 						{
 							try
@@ -216,6 +205,21 @@ namespace GalvoLin
 			// per-file handlers leaves them undisposed.
 			odbcCommand.Dispose();
 			sqlCommand.Dispose();
+		}
+
+		private void btnConvert_Click(object sender, EventArgs e)
+		{
+			OdbcConnection conSrc = new OdbcConnection("DSN=" + txtSrcData.Text);
+			conSrc.Open();
+			SqlConnection conDest = OpenDestination();
+			Images.Connection = conDest;
+			ConvertImages(conSrc, conDest);
+			conSrc.Close();
+			conDest.Close();
+			if (!mWarning)
+			{
+				MessageBox.Show("Conversion complete");
+			}
 		}
 
 		/// <summary>

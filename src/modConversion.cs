@@ -5,9 +5,7 @@ namespace CSA.Titles
 {
 	internal static class modConversion
 	{
-		/// <summary>
-		/// The DepartmentID of the Departments row with the given DepartmentName, or 0 when there is none.
-		/// </summary>
+		// The DepartmentID of the department with that name, or 0 when there is none.
 		public static int GetDepartmentID(SqlConnection conDest, string department)
 		{
 			SqlCommand sqlCommand = new SqlCommand("SELECT DepartmentID FROM Departments WHERE DepartmentName = @DepartmentName", conDest);

@@ -1,7 +1,6 @@
 #!/usr/bin/env python3
-"""Stands in for SQL Server, which can't be had here: speaks TDS on 127.0.0.1:PORT and runs each
-statement on SQLite. `python3 stubs/sqlserver.py PORT FOLDER`; database NAME is FOLDER/NAME.db.
-It accepts any login, so it stands in for the Windows sign-in too."""
+"""Stands in for SQL Server: speaks TDS on 127.0.0.1:PORT and runs each statement on SQLite.
+python3 stubs/sqlserver.py PORT FOLDER; database NAME is FOLDER/NAME.db; any login is taken."""
 import os, socketserver, sqlite3, struct, sys
 
 COLLATION = b'\x09\x04\xd0\x00\x34'
@@ -43,7 +42,7 @@ def results(cursor):
 
 
 def executesql(data):
-    """sp_executesql: 0xFFFF, procedure id, 2 flag bytes, then the statement, its declarations and the values."""
+    # sp_executesql: 0xFFFF, procedure id, flags, then the statement, its declarations and the values
     position, names, values = 6, [], []
     while position < len(data):
         length = data[position]
@@ -59,7 +58,7 @@ def executesql(data):
             values.append(int.from_bytes(data[position + 3:position + 3 + length], 'little', signed=True) if length else None)
             position += 3 + length
         else:
-            raise sqlite3.Error('parameter type 0x%02X is not supported' % data[position])
+            raise sqlite3.Error('unsupported parameter type %d' % data[position])
     return values[0], {name.lstrip('@'): value for name, value in zip(names[2:], values[2:])}
 
 

@@ -5,9 +5,7 @@ using System.Linq;
 
 namespace GalvoLin.Tests
 {
-	/// <summary>
-	/// Makes destination databases in the SQL Server stand-in that run.sh starts.
-	/// </summary>
+	// Destination databases in the SQL Server stand-in that run.sh starts.
 	internal static class Destination
 	{
 		public static readonly string Server = Environment.GetEnvironmentVariable("SQL_STANDIN_SERVER");
@@ -15,13 +13,18 @@ namespace GalvoLin.Tests
 		public static void Create(string name, params string[] statements)
 		{
 			File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("SQL_STANDIN_FOLDER"), name + ".db"), "");
+			foreach (string statement in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../src/schema.sql")).Split(';').Concat(statements).Where(s => s.Trim() != ""))
+			{
+				Scalar(name, statement);
+			}
+		}
+
+		public static object Scalar(string name, string statement)
+		{
 			using (SqlConnection connection = new SqlConnection("Data Source=" + Server + ";Initial Catalog=" + name + ";Integrated Security=SSPI;"))
 			{
 				connection.Open();
-				foreach (string statement in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../src/schema.sql")).Split(';').Concat(statements).Where(s => s.Trim() != ""))
-				{
-					new SqlCommand(statement, connection).ExecuteNonQuery();
-				}
+				return new SqlCommand(statement, connection).ExecuteScalar();
 			}
 		}
 

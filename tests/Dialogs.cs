@@ -6,9 +6,7 @@ using Xunit;
 
 namespace GalvoLin.Tests
 {
-	/// <summary>
-	/// Closes the next modal window with OK and keeps its caption and, for a message box, its message.
-	/// </summary>
+	// Closes the next modal window with OK, keeping its caption and a message box's message.
 	internal class Dialogs
 	{
 		public string Caption;

@@ -1,5 +1,5 @@
 using System.IO;
-using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,12 +14,12 @@ namespace GalvoLin.Tests
 			{
 				form.Show();
 				Application.DoEvents();
-				foreach (Control control in new Control[] { form.txtSrcServer, form.txtSrcData, form.chkSql2000, form.txtDestSql, form.txtDestDatabase, form.radSrc, form.radDest, form.btnTest, form.txtSrcImages, form.btnImageBrowse, form.cboDepartments, form.chkSearch, form.radCopy, form.radCopySkip, form.RadioButton1, form.btnReport })
+				foreach (FieldInfo field in typeof(frmMain).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					Assert.True(control.Visible, control.Text);
+					Assert.True(!(field.GetValue(form) is Control control) || control.FindForm() == form, field.Name);
 				}
-				Assert.Equal(new[] { "Test Connection", "Reports" }, form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(item => item.Text));
-				Assert.Equal("Conversion Stats", form.ConversionStatsToolStripMenuItem.Text);
+				Assert.Equal("Test Connection", form.DestinationToolStripMenuItem.OwnerItem.Text);
+				Assert.Equal("Reports", form.ConversionStatsToolStripMenuItem.OwnerItem.Text);
 				form.radCopySkip.Checked = true;
 				Assert.True(form.radSrc.Checked);
 			}

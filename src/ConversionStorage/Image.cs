@@ -1,8 +1,6 @@
 namespace ConversionStorage.Domain
 {
-    /// <summary>
-    /// One image file registered in the destination's Images table.
-    /// </summary>
+    // One image file registered in the destination's Images table.
     public class Image
     {
         private int _docID;

@@ -3,22 +3,14 @@ using ConversionStorage.Domain;
 
 namespace ConversionStorage.DataController
 {
-    /// <summary>
-    /// Stores images in the destination's Images table, on the open connection handed to Connection.
-    /// </summary>
+    // Stores images on the open destination connection handed to Connection.
     public static class Images
     {
-        private static SqlConnection _connection;
-
-        public static SqlConnection Connection
-        {
-            get => _connection;
-            set => _connection = value;
-        }
+        public static SqlConnection Connection;
 
         public static void StoreImage(Image image)
         {
-            SqlCommand sqlCommand = new SqlCommand("INSERT INTO Images (DocID, RelativePath, FileName, PageNumber) VALUES (@DocID, @RelativePath, @FileName, @PageNumber)", _connection);
+            SqlCommand sqlCommand = new SqlCommand("INSERT INTO Images (DocID, RelativePath, FileName, PageNumber) VALUES (@DocID, @RelativePath, @FileName, @PageNumber)", Connection);
             sqlCommand.Parameters.AddWithValue("@DocID", image.DocID);
             sqlCommand.Parameters.AddWithValue("@RelativePath", image.RelativePath);
             sqlCommand.Parameters.AddWithValue("@FileName", image.FileName);
