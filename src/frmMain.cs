@@ -51,6 +51,7 @@ namespace GalvoLin
 				MessageBox.Show("Images converted: " + Conversions.ToString(count), "Conversion stats");
 			}
 		}
+
 		/// <summary>
 		/// Copies, copies without overwriting, or moves every file under the chosen image folder,
 		/// then registers each file as an image. Sets mWarning and returns early when no department
