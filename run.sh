@@ -11,14 +11,15 @@ command -v python3 > /dev/null || missing="$missing python3"
 if [ -n "$missing" ]; then
 	apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing
 fi
-export MONO_IOMAP=all ODBCINI=$PWD/stubs/odbc.ini NTLM_USER_FILE=$PWD/stubs/ntlm-user SQL_STANDIN_SERVER=127.0.0.1,${PORT:-14330}
+port=${PORT:-14330}
+export MONO_IOMAP=all ODBCINI=$PWD/stubs/odbc.ini NTLM_USER_FILE=$PWD/stubs/ntlm-user SQL_STANDIN_SERVER=127.0.0.1,$port
 if [ "$1" = test ]; then
 	export SQL_STANDIN_FOLDER=$(mktemp -d)
 else
 	export SQL_STANDIN_FOLDER=$PWD/data
 	mkdir -p data
 fi
-python3 stubs/sqlserver.py ${PORT:-14330} $SQL_STANDIN_FOLDER &
+python3 stubs/sqlserver.py $port $SQL_STANDIN_FOLDER &
 trap "kill $!" EXIT
 if [ "$1" = test ]; then
 	xvfb-run -a dotnet test tests

@@ -51,7 +51,7 @@ namespace GalvoLin.Tests
 			using (frmMain form = Open("nodepartment"))
 			{
 				Assert.Equal("Please select a department from the list.", Convert(form));
-				Assert.Empty(Directory.GetFiles(root + "/Images").OrderBy(file => file));
+				Assert.Empty(Directory.GetFiles(root + "/Images"));
 				Assert.Equal(0L, Destination.Scalar("nodepartment", "SELECT COUNT(*) FROM Images"));
 			}
 		}
