@@ -124,7 +124,6 @@ namespace GalvoLin
 				{
 					if (radCopy.Checked)
 					{
-						// Every file goes into the Images folder of resource_path, under its own name.
 						if (File.Exists(relativePath + "\\" + filename))
 						{
 							try
@@ -141,7 +140,16 @@ namespace GalvoLin
 						}
 						else
 						{
-							File.Copy(fileInfo.FullName, relativePath + "\\" + filename, true);
+							try
+							{
+								File.Copy(fileInfo.FullName, relativePath + "\\" + filename, true);
+							}
+							catch (Exception ex6)
+							{
+								ProjectData.SetProjectError(ex6);
+								WriteLogEntry(filename + " exception occurred copying image: " + ex6.Message);
+								ProjectData.ClearProjectError();
+							}
 						}
 					}
 					else if (radCopySkip.Checked)

@@ -42,6 +42,8 @@ namespace GalvoLin.Tests
 				Assert.Equal("Conversion complete", Convert(form));
 				Assert.Equal(new[] { root + "/Images/a.jpg", root + "/Images/b.jpg" }, Directory.GetFiles(root + "/Images").OrderBy(file => file));
 				Assert.Equal(2L, Destination.Scalar("copy", "SELECT COUNT(*) FROM Images WHERE RelativePath = '" + root + "\\Images' AND FileName IN ('a.jpg', 'b.jpg')"));
+				Directory.Delete(root + "/Images", true);
+				Assert.Equal("Conversion complete", Convert(form));
 			}
 		}
 
