@@ -133,7 +133,6 @@ namespace GalvoLin
 							catch (Exception ex)
 							{
 								ProjectData.SetProjectError(ex);
-								Exception exception = ex;
 								WriteLogEntry("Overwriting file " + filename);
 								ProjectData.ClearProjectError();
 							}
@@ -164,7 +163,6 @@ namespace GalvoLin
 						catch (Exception ex2)
 						{
 							ProjectData.SetProjectError(ex2);
-							Exception exception2 = ex2;
 							WriteLogEntry(filename + " image file already exists");
 							ProjectData.ClearProjectError();
 						}
@@ -180,7 +178,6 @@ namespace GalvoLin
 						catch (Exception ex3)
 						{
 							ProjectData.SetProjectError(ex3);
-							Exception exception3 = ex3;
 							WriteLogEntry(filename + " image file already exists");
 							ProjectData.ClearProjectError();
 						}
@@ -199,14 +196,12 @@ namespace GalvoLin
 					image.RelativePath = relativePath;
 					image.FileName = filename;
 					image.PageNumber = num2;
-					Image image2 = image;
-					Images.StoreImage(image2);
+					Images.StoreImage(image);
 				}
 				catch (Exception ex4)
 				{
 					ProjectData.SetProjectError(ex4);
-					Exception ex5 = ex4;
-					WriteLogEntry(filename + " exception occurred working with image: " + ex5.Message);
+					WriteLogEntry(filename + " exception occurred working with image: " + ex4.Message);
 					ProjectData.ClearProjectError();
 				}
 			}
@@ -244,7 +239,6 @@ namespace GalvoLin
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -298,7 +292,6 @@ namespace GalvoLin
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					Exception ex2 = ex;
 					// Any exception counts as a failed connection; the cause is not shown.
 					flag = true;
 					ProjectData.ClearProjectError();
@@ -319,7 +312,6 @@ namespace GalvoLin
 				catch (Exception ex3)
 				{
 					ProjectData.SetProjectError(ex3);
-					Exception ex4 = ex3;
 					flag = true;
 					ProjectData.ClearProjectError();
 				}
@@ -374,7 +366,6 @@ namespace GalvoLin
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				flag = true;
 				ProjectData.ClearProjectError();
 			}
@@ -408,7 +399,6 @@ namespace GalvoLin
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				flag = true;
 				ProjectData.ClearProjectError();
 			}
