@@ -60,8 +60,8 @@ namespace GalvoLin
 		/// </summary>
 		public void ConvertImages(OdbcConnection conSrc, SqlConnection conDest)
 		{
-			int num = default(int);
-			int num2 = default(int);
+			int docID = default(int);
+			int pageNumber = default(int);
 			string hashKey = default(string);
 			string text = default(string);
 			string filename = default(string);
@@ -76,22 +76,22 @@ namespace GalvoLin
 			sqlCommand.Connection = conDest;
 			string department;
 			mWarning = false;
-			int num3 = default(int);
+			int departmentID = default(int);
 			string commandText;
-			string value;
+			string imagesPath;
 			// A trailing backslash is added so the folder path always ends with a separator, e.g.
 			// "C:\scans" becomes "C:\scans\".
-			string text2 = txtSrcImages.Text;
-			if (!text2.EndsWith("\\"))
+			string imageFolder = txtSrcImages.Text;
+			if (!imageFolder.EndsWith("\\"))
 			{
-				text2 += "\\";
+				imageFolder += "\\";
 			}
 			commandText = "SELECT OptionValue FROM Options WHERE OptionKey = 'resource_path'";
 			sqlCommand.CommandText = commandText;
 			// The resource_path option value with "\Images\" appended; if the query returns no
 			// row, only "\Images\" is left.
-			value = Conversions.ToString(Operators.ConcatenateObject(sqlCommand.ExecuteScalar(), "\\Images\\"));
-			relativePath = value.TrimEnd('\\');
+			imagesPath = Conversions.ToString(Operators.ConcatenateObject(sqlCommand.ExecuteScalar(), "\\Images\\"));
+			relativePath = imagesPath.TrimEnd('\\');
 			// Appending "" turns a null Text into an empty string, so the check below sees a
 			// missing selection as empty.
 			department = cboDepartments.Text + "";
@@ -101,8 +101,8 @@ namespace GalvoLin
 				mWarning = true;
 				return;
 			}
-			num3 = modConversion.GetDepartmentID(conDest, department);
-			directoryInfo = new DirectoryInfo(text2);
+			departmentID = modConversion.GetDepartmentID(conDest, department);
+			directoryInfo = new DirectoryInfo(imageFolder);
 			if (chkSearch.Checked)
 			{
 				// These strings become SearchOption values: "1" is AllDirectories and "0" is
@@ -192,10 +192,10 @@ namespace GalvoLin
 				try
 				{
 					Image image = new Image();
-					image.DocID = num;
+					image.DocID = docID;
 					image.RelativePath = relativePath;
 					image.FileName = filename;
-					image.PageNumber = num2;
+					image.PageNumber = pageNumber;
 					Images.StoreImage(image);
 				}
 				catch (Exception ex4)
