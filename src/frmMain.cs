@@ -63,7 +63,7 @@ namespace GalvoLin
 			int docID = default(int);
 			int pageNumber = default(int);
 			string hashKey = default(string);
-			string text = default(string);
+			SearchOption searchOption = default(SearchOption);
 			string filename = default(string);
 			string relativePath = default(string);
 			OdbcCommand odbcCommand = new OdbcCommand();
@@ -105,15 +105,13 @@ namespace GalvoLin
 			directoryInfo = new DirectoryInfo(imageFolder);
 			if (chkSearch.Checked)
 			{
-				// These strings become SearchOption values: "1" is AllDirectories and "0" is
-				// TopDirectoryOnly, so checking chkSearch includes subfolders.
-				text = Conversions.ToString(1);
+				searchOption = SearchOption.AllDirectories;
 			}
 			else
 			{
-				text = Conversions.ToString(0);
+				searchOption = SearchOption.TopDirectoryOnly;
 			}
-			FileInfo[] files = directoryInfo.GetFiles("*.*", (SearchOption)Conversions.ToInteger(text));
+			FileInfo[] files = directoryInfo.GetFiles("*.*", searchOption);
 			for (int index = 0; index < files.Length; index = checked(index + 1))
 			{
 				FileInfo fileInfo = files[index];
