@@ -19,7 +19,7 @@ namespace GalvoLin
 		internal CheckBox chkSearch = new CheckBox();
 		internal RadioButton radCopy = new RadioButton();
 		internal RadioButton radCopySkip = new RadioButton();
-		internal RadioButton RadioButton1 = new RadioButton();
+		internal RadioButton radMove = new RadioButton();
 		internal Button btnConvert = new Button();
 		internal Button btnReport = new Button();
 		internal MenuStrip MenuStrip1 = new MenuStrip();
@@ -67,7 +67,7 @@ namespace GalvoLin
 			Place(chkSearch, grpImages, "Include subfolders", 110, 74, 200);
 			Place(radCopy, grpImages, "Copy", 10, 100, 90).Checked = true;
 			Place(radCopySkip, grpImages, "Copy, skip existing", 110, 100, 160);
-			Place(RadioButton1, grpImages, "Move", 280, 100, 90);
+			Place(radMove, grpImages, "Move", 280, 100, 90);
 			Place(btnConvert, grpImages, "Convert Images", 10, 128, 120);
 			Place(btnReport, this, "Report", 12, 410, 80);
 			ToolStripMenuItem mnuTest = new ToolStripMenuItem("Test Connection");
@@ -82,7 +82,7 @@ namespace GalvoLin
 			txtDestDatabase.Leave += txtDestDatabase_Leave;
 			btnTest.Click += btnTest_Click;
 			btnImageBrowse.Click += btnImageBrowse_Click;
-			RadioButton1.CheckedChanged += RadioButton1_CheckedChanged;
+			radMove.CheckedChanged += radMove_CheckedChanged;
 			btnConvert.Click += btnConvert_Click;
 			btnReport.Click += btnReport_Click;
 			SourceToolStripMenuItem.Click += SourceToolStripMenuItem_Click;

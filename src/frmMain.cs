@@ -249,7 +249,7 @@ namespace GalvoLin
 			}
 		}
 
-		private void RadioButton1_CheckedChanged(object sender, EventArgs e)
+		private void radMove_CheckedChanged(object sender, EventArgs e)
 		{
 		}
 

@@ -65,7 +65,7 @@ namespace GalvoLin.Tests
 			{
 				form.cboDepartments.SelectedIndex = 0;
 				form.chkSearch.Checked = true;
-				form.RadioButton1.Checked = true;
+				form.radMove.Checked = true;
 				Convert(form);
 				Assert.Empty(Directory.GetFiles(root + "/source", "*", SearchOption.AllDirectories));
 				string log = Path.Combine(Application.StartupPath, "ConversionLog.txt");
