@@ -112,7 +112,7 @@ namespace GalvoLin
 				searchOption = SearchOption.TopDirectoryOnly;
 			}
 			FileInfo[] files = directoryInfo.GetFiles("*.*", searchOption);
-			for (int index = 0; index < files.Length; index = checked(index + 1))
+			for (int index = 0; index < files.Length; index++)
 			{
 				FileInfo fileInfo = files[index];
 				filename = fileInfo.Name;
